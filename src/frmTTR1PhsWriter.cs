@@ -648,6 +648,8 @@ namespace TTR1PhsWriter
                 // Without EnableRaisingEvents the Exited event never fires, and the flag and timer
                 // would stay in the running state.
                 MyProcess.EnableRaisingEvents          = true;
+                // Exited is raised on this form's thread, where the port list timer can run again.
+                MyProcess.SynchronizingObject          = this;
 
                 // EventHandler for the events the process will throw.
 
