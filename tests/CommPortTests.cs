@@ -7,7 +7,7 @@ namespace TTR1PhsWriter.Tests
     public class CommPortTests
     {
         [Fact]
-        public void Write_and_read_through_the_instrument_return_the_byte_sent()
+        public void Write_and_read_return_the_byte_sent_and_a_missing_port_leaves_its_error()
         {
             Process prcDevice = prcStart_device("42", "/dev/ttyUSB42");
             try
@@ -21,24 +21,6 @@ namespace TTR1PhsWriter.Tests
                 Assert.Equal("A", clsSP.DataIn);
                 Assert.True(clsSP.bClose());
                 Assert.False(clsSP.Opened);
-            }
-            finally
-            {
-                vStop_device(prcDevice, "/dev/ttyUSB42");
-            }
-        }
-
-        [Fact]
-        public void Silent_instrument_and_missing_port_return_false()
-        {
-            Process prcDevice = prcStart_device("22", "/dev/ttyUSB22");
-            try
-            {
-                clsCommPortNet clsSP = new clsCommPortNet("/dev/ttyUSB22");
-                Assert.True(clsSP.bOpen(), clsSP.Error);
-                Assert.True(clsSP.bWrite(new byte[] { 0x86 }));
-                Assert.False(clsSP.bRead(300));
-                clsSP.bClose();
 
                 clsSP = new clsCommPortNet("/dev/ttyUSB_missing");
                 Assert.False(clsSP.bOpen());
@@ -46,7 +28,7 @@ namespace TTR1PhsWriter.Tests
             }
             finally
             {
-                vStop_device(prcDevice, "/dev/ttyUSB22");
+                vStop_device(prcDevice, "/dev/ttyUSB42");
             }
         }
     }

@@ -87,6 +87,7 @@ namespace TTR1PhsWriter.Tests
                     var lstBoxes = lstFlash(frm, "/dev/ttyUSB42", "No");
                     Assert.Single(lstBoxes);
                     Assert.False(tGet<clsCommPortNet>(frm, "m_clsSP").Opened);
+                    Assert.Equal("COMPort=/dev/ttyUSB42\nOpenFile=" + strHex + "\n", File.ReadAllText("FlashProg.ini"));
 
                     lstBoxes = lstFlash(frm, c_strFakePort, "Ok");
                     Assert.StartsWith("ERROR|Error opening serial port:", lstBoxes[0]);

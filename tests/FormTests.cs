@@ -17,12 +17,14 @@ namespace TTR1PhsWriter.Tests
             File.WriteAllText(strLog, "old session");
 
             Process prc = Process.Start(new ProcessStartInfo("mono", "TTR1PhsWriter.exe update.h20") { UseShellExecute = false, WorkingDirectory = s_strBinDir });
-            bool bExited = prc.WaitForExit(4000);
+            for (int i = 0; i < 100 && File.Exists(strLog); i++)
+                System.Threading.Thread.Sleep(100);
+            bool bExited = prc.WaitForExit(3000);
             if (!bExited)
                 prc.Kill();
 
-            Assert.False(bExited);
             Assert.False(File.Exists(strLog));
+            Assert.False(bExited);
         }
 
         [Fact]
@@ -130,14 +132,26 @@ namespace TTR1PhsWriter.Tests
         }
 
         [Fact]
-        public void Done_closes_the_window()
+        public void Done_closes_the_window_and_a_port_left_open()
         {
             strMake_work_dir();
-            frmTTR1PhsWriter frm = frmShow("");
+            Process prcDevice = prcStart_device("42", "/dev/ttyUSB42");
+            try
+            {
+                frmTTR1PhsWriter frm = frmShow("");
+                clsCommPortNet clsSP = new clsCommPortNet("/dev/ttyUSB42");
+                Assert.True(clsSP.bOpen());
+                frm.GetType().GetField("m_clsSP", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(frm, clsSP);
 
-            tGet<Button>(frm, "btnDone").PerformClick();
+                tGet<Button>(frm, "btnDone").PerformClick();
 
-            Assert.True(frm.IsDisposed || !frm.Visible);
+                Assert.True(frm.IsDisposed || !frm.Visible);
+                Assert.False(clsSP.Opened);
+            }
+            finally
+            {
+                vStop_device(prcDevice, "/dev/ttyUSB42");
+            }
         }
 
         [Fact]
