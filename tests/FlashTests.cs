@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using MMessageBox;
 using Xunit;
 using static TTR1PhsWriter.Tests.clsTestHelper;
 
