@@ -10,7 +10,7 @@ namespace TTR1PhsWriter.Tests
 {
     public class FlashTests
     {
-        const string c_strFakePort = "/dev/ttyUSB70";     // a port that lists but can't be opened
+        const string c_strFakePort = "/dev/ttyUSB70";
 
         // Selects strPort once the port list timer has listed it and presses Program Flash,
         // answering the boxes with strButtons; returns the boxes shown.
@@ -59,7 +59,7 @@ namespace TTR1PhsWriter.Tests
                     Assert.Contains("Toshiba flash programmer exited", strLog());
 
                     // the port list timer runs again
-                    Process.Start("ln", "-sf /dev/null " + c_strFakePort).WaitForExit();
+                    vLink_port(c_strFakePort);
                     vPump(1500);
                     File.Delete(c_strFakePort);
                     Assert.Contains(c_strFakePort, tGet<ComboBox>(frm, "cbxSerialPorts").Items.Cast<string>());
@@ -78,7 +78,7 @@ namespace TTR1PhsWriter.Tests
             string strHex = Path.Combine(strDir, "update.h20");
             File.WriteAllText(strHex, "firmware");
             Process prcDevice = prcStart_device("42", "/dev/ttyUSB42");
-            Process.Start("ln", "-sf /dev/null " + c_strFakePort).WaitForExit();
+            vLink_port(c_strFakePort);
             try
             {
                 using (frmTTR1PhsWriter frm = frmShow(strHex))
@@ -130,7 +130,7 @@ namespace TTR1PhsWriter.Tests
         public void Flash_checks_the_file_the_port_and_the_ini_file_before_it_starts()
         {
             string strDir = strMake_work_dir();
-            Process.Start("ln", "-sf /dev/null " + c_strFakePort).WaitForExit();
+            vLink_port(c_strFakePort);
             using (frmTTR1PhsWriter frm = frmShow(""))
             {
                 tGet<TextBox>(frm, "txtFileName").Text = "";

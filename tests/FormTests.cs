@@ -73,7 +73,7 @@ namespace TTR1PhsWriter.Tests
         public void Port_list_selects_the_first_keeps_the_selection_and_follows_a_port_that_goes()
         {
             strMake_work_dir();
-            Process.Start("ln", "-sf /dev/null /dev/ttyUSB71").WaitForExit();
+            vLink_port("/dev/ttyUSB71");
             try
             {
                 using (frmTTR1PhsWriter frm = frmShow(""))
@@ -84,7 +84,7 @@ namespace TTR1PhsWriter.Tests
                     Assert.Equal(0, cbx.SelectedIndex);
 
                     cbx.SelectedItem = "/dev/ttyUSB71";
-                    Process.Start("ln", "-sf /dev/null /dev/ttyUSB72").WaitForExit();
+                    vLink_port("/dev/ttyUSB72");
                     vPump(1000);
                     Assert.Contains("/dev/ttyUSB72", cbx.Items.Cast<string>());
                     Assert.Equal("/dev/ttyUSB71", cbx.SelectedItem);

@@ -59,7 +59,7 @@ namespace TTR1PhsWriter.Tests
         public static System.Drawing.Rectangle s_rctLastBox;   // where the last box answered stood
 
         // Answers the message boxes as they open, one button text (null: closed without a button)
-        // a box, and returns "title|text" of each box answered.
+        // a box, and returns "title|message|buttons" of each box answered.
         public static List<string> lstAnswer(params string[] strButtons)
         {
             List<string> lstBoxes = new List<string>();
@@ -105,6 +105,12 @@ namespace TTR1PhsWriter.Tests
             prc.WaitForExit();
             for (int i = 0; i < 50 && File.Exists(strLink); i++)
                 Thread.Sleep(100);
+        }
+
+        // A port that the list shows but that can't be opened as a serial port.
+        public static void vLink_port(string strLink)
+        {
+            Process.Start("ln", "-sf /dev/null " + strLink).WaitForExit();
         }
 
         public static string strLog()
