@@ -108,9 +108,9 @@ namespace TTR1PhsWriter
                 m_clsSP.StopBits = m_StopBits;
                 m_clsSP.Handshake = m_HandShake;
                 m_clsSP.DtrEnable = m_bDTREnable;
-                // Zero is Handshake.None. RTS is raised by hand only then, because with RTS
-                // handshaking the driver owns the line and setting RtsEnable would throw.
-                if (m_HandShake == 0)
+                // RTS is raised by hand only without handshaking, because with RTS handshaking
+                // the driver owns the line and setting RtsEnable would throw.
+                if (m_HandShake == Handshake.None)
                     m_clsSP.RtsEnable = true;
                 else
                     m_clsSP.RtsEnable = false;
@@ -190,9 +190,7 @@ namespace TTR1PhsWriter
                     // Keeps the form responsive during the wait; UI events can run inside this
                     // loop.
                     Application.DoEvents();
-                    // One tick is 100 ns, so dividing by 10000 gives milliseconds, e.g. 25,000,000
-                    // ticks = 2500 ms.
-                    duration = (uint)((DateTime.Now.Ticks - start.Ticks) / 10000);
+                    duration = (uint)((DateTime.Now.Ticks - start.Ticks) / TimeSpan.TicksPerMillisecond);
                 } while (duration <= uiTimeToWait);
             }
             return bReturn;
