@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml;
 
@@ -124,26 +123,26 @@ namespace TTR1PhsWriter
         /// IDs at or past LAST return an empty string. A tag missing from the file falls back to
         /// its English entry, one ID at a time.
         /// </summary>
-        public string strGet_text(eLanguageID iID)
+        public string strGet_text(eLanguageID eID)
         {
             string strText;
             if (m_xmlLang != null)
             {
-                if ((int)iID < (int)eLanguageID.LAST)
+                if (eID < eLanguageID.LAST)
                 {
                     // Takes the first element with that tag anywhere in the document, whatever its
                     // parent, and its InnerText includes the text of any child elements.
-                    XmlNodeList xmlItemList = m_xmlLang.GetElementsByTagName(m_strXMLTags[(int)iID]);
+                    XmlNodeList xmlItemList = m_xmlLang.GetElementsByTagName(m_strXMLTags[(int)eID]);
                     if (xmlItemList.Count > 0)
                         strText = xmlItemList[0].InnerText;
                     else
-                        strText = m_strEnglish[(int)iID];
+                        strText = m_strEnglish[(int)eID];
                 }
                 else
                     strText = "";
             }
-            else if ((int)iID < (int)eLanguageID.LAST)
-                strText = m_strEnglish[(int)iID];
+            else if (eID < eLanguageID.LAST)
+                strText = m_strEnglish[(int)eID];
             else
                 strText = "";
 
