@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using System.IO.Ports;
-using System.Xml.XPath;
 using MMessageBox;
 
 namespace TTR1PhsWriter
@@ -106,7 +105,7 @@ namespace TTR1PhsWriter
 
         private void tmrSerialPortLst_Tick(object sender, EventArgs e)
         {
-            string strTemp = "";
+            string strSelected = "";
 
             // search for existing serial ports
 
@@ -120,7 +119,7 @@ namespace TTR1PhsWriter
                 {
                     // The current selection is kept so it can be selected again after the list is
                     // rebuilt; if that port is gone, the first entry is selected instead.
-                    strTemp = cbxSerialPorts.SelectedItem.ToString();
+                    strSelected = cbxSerialPorts.SelectedItem.ToString();
                     cbxSerialPorts.Items.Clear();
                 }
                 if (strPorts.Length > 0)
@@ -129,11 +128,11 @@ namespace TTR1PhsWriter
 
                     if (cbxSerialPorts.Items.Count > 0)
                     {
-                        if (strTemp == "")
+                        if (strSelected == "")
                         {
                             cbxSerialPorts.SelectedIndex = 0;
                         }
-                        else if ((cbxSerialPorts.SelectedIndex = cbxSerialPorts.FindString(strTemp)) < 0)
+                        else if ((cbxSerialPorts.SelectedIndex = cbxSerialPorts.FindString(strSelected)) < 0)
                         {
                             cbxSerialPorts.SelectedIndex = 0;
                         }
@@ -185,10 +184,10 @@ namespace TTR1PhsWriter
         private void btnProgramFlash_Click(object sender, EventArgs e)
         {
             // A one-byte buffer that carries the CPU probe byte.
-            Byte[] rgbyTemp = new Byte[1];
+            Byte[] rgbyProbe = new Byte[1];
 
             // if Toshiba flash programmer is not running
-            // program the ttr flash using the flash progammer
+            // program the ttr flash using the flash programmer
 
             if ( m_bPgmRunning == false )
             {
@@ -266,9 +265,9 @@ namespace TTR1PhsWriter
                                         {
                                             // and write data to find out what CPU we are talking to
 
-                                            rgbyTemp[0] = 0x86;
+                                            rgbyProbe[0] = 0x86;
 
-                                            if (m_clsSP.bWrite(rgbyTemp))
+                                            if (m_clsSP.bWrite(rgbyProbe))
                                             {
                                                 if (m_clsSP.bRead(500))
                                                 {
@@ -326,7 +325,7 @@ namespace TTR1PhsWriter
 
                                                         vStart_Toshiba_flash_programmer();
 
-                                                        // restart the timer if the Toshibe did not start
+                                                        // restart the timer if the Toshiba flash programmer did not start
 
                                                         if (m_bPgmRunning == false)
                                                         {
@@ -335,20 +334,20 @@ namespace TTR1PhsWriter
                                                         }
                                                     }
 
-                                                }  // end of: if ( bUpdate_ini_file(strIniFile, strSerialPort, strHexFile) )
+                                                }  // end of: if ( bUpdate_ini_file(strIniFile, m_clsSP.PortName, txtFileName.Text) )
 
                                             }
                                             else
                                             {
                                                 vReport_error(Program.s_clsLang.strGet_text(eLanguageID.ERR_WRITE_SERIAL_PORT) + "\n" + m_clsSP.Error);
-                                            }  // end of:  if (m_clsSP.bWrite(rgbyTemp))
+                                            }  // end of: if (m_clsSP.bWrite(rgbyProbe))
                                         }
                                         else
                                         {
                                             vReport_error(Program.s_clsLang.strGet_text(eLanguageID.ERR_OPEN_SERIAL_PORT) + "\n" + m_clsSP.Error);
                                         }  // end of: if ( m_clsSP.bOpen())
 
-                                    }   // end of: if (eReply == eMBResults.Yes)
+                                    }   // end of: if (bClosed && eReply == eMBResults.Yes)
 
                                 }   // end of: if ( m_clsSP.bOpen() )
                                 else
@@ -356,7 +355,7 @@ namespace TTR1PhsWriter
                                     vReport_error(Program.s_clsLang.strGet_text(eLanguageID.ERR_OPEN_SERIAL_PORT) + "\n" + m_clsSP.Error);
                                 }
 
-                            }  // end of if ( bUpdate_ini_file(c_strFlashProgINI, strSerialPort, strHexFile) ) 
+                            }  // end of: if ( bUpdate_ini_file(c_strFlashProgINI, m_clsSP.PortName, txtFileName.Text) )
  
                             // Common exit for every branch above; any path that left the port open
                             // has it closed here.
@@ -411,10 +410,10 @@ namespace TTR1PhsWriter
         //
         private void vSet_text()
         {
-            Int32 iIndex;
+            Int32 iIndentStart;
             Int32 iIndentLength;
-            Int32 iIndex2;
-            Int32 iIndex3;
+            Int32 iBlankAfter4_2;
+            Int32 iBlankAfter8;
 
             Text = Program.s_clsLang.strGet_text(eLanguageID.FRM_MAIN_TITLE) + "    "
                             + Program.s_clsLang.strGet_text(eLanguageID.VERSION) + " " + Application.ProductVersion;
@@ -438,17 +437,17 @@ namespace TTR1PhsWriter
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_4) + "\n";
 
             // Start of sub-steps 4.1 and 4.2, the first character of the indented block.
-            iIndex        = rtxtInstructions.Text.Length;
+            iIndentStart           = rtxtInstructions.Text.Length;
 
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_4_1) + "\n";
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_4_2) + "\n";
             // Position of the blank line after 4.2; that line loses its bullet.
-            iIndex2                = rtxtInstructions.Text.Length;
+            iBlankAfter4_2         = rtxtInstructions.Text.Length;
 
             rtxtInstructions.Text += "\n";
-            // The indent runs from 4.1 through the blank line. Example: if iIndex is 100 and the
-            // text is 160 long after the extra newline, 60 characters are indented.
-            iIndentLength          = rtxtInstructions.Text.Length - iIndex;
+            // The indent runs from 4.1 through the blank line. Example: if iIndentStart is 100 and
+            // the text is 160 long after the extra newline, 60 characters are indented.
+            iIndentLength          = rtxtInstructions.Text.Length - iIndentStart;
 
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_5) + "\n";
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_6) + "\n";
@@ -456,7 +455,7 @@ namespace TTR1PhsWriter
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_8) + "\n";
             // Position of the blank line between instruction 8 and instruction 9; that line loses
             // its bullet as well.
-            iIndex3                = rtxtInstructions.Text.Length;
+            iBlankAfter8           = rtxtInstructions.Text.Length;
 
             rtxtInstructions.Text += "\n";
             rtxtInstructions.Text += Program.s_clsLang.strGet_text(eLanguageID.INSTRUCTION_9) + "\n";
@@ -469,13 +468,13 @@ namespace TTR1PhsWriter
 
             // These offsets stay valid only because Text is not changed after they are taken;
             // inserting text ahead of them would move the formatting.
-            rtxtInstructions.Select(iIndex2, 1);
+            rtxtInstructions.Select(iBlankAfter4_2, 1);
             rtxtInstructions.SelectionBullet = false;
 
-            rtxtInstructions.Select(iIndex3, 1);
+            rtxtInstructions.Select(iBlankAfter8, 1);
             rtxtInstructions.SelectionBullet = false;
 
-            rtxtInstructions.Select(iIndex, iIndentLength);
+            rtxtInstructions.Select(iIndentStart, iIndentLength);
             // The indent is added to the current indent, so the sub-steps sit 20 pixels further in
             // than the bullet indent set above.
             rtxtInstructions.SelectionIndent += 20;
@@ -588,8 +587,7 @@ namespace TTR1PhsWriter
                 try
                 {
                     StreamWriter sw;
-                    Int32 I;
-                    String strLine;
+                    Int32 iLine;
 
 
                     // The file is overwritten in place; a failure partway through the write can
@@ -598,11 +596,9 @@ namespace TTR1PhsWriter
 
                     if (sw != null)
                     {
-                        for (I = 0; I < aryData.Count; I++)
+                        for (iLine = 0; iLine < aryData.Count; iLine++)
                         {
-                            strLine = aryData[I].ToString();
-
-                            sw.WriteLine(strLine);
+                            sw.WriteLine(aryData[iLine]);
                         }
 
                         sw.Close();
