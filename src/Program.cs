@@ -32,13 +32,13 @@ namespace TTR1PhsWriter
 
             // get the command line
             //
-            String[] arg = Environment.GetCommandLineArgs();
+            String[] strArgs = Environment.GetCommandLineArgs();
 
-            if (arg.Length > 1)
+            if (strArgs.Length > 1)
             {
                 // found command line with ttr1 update file name
 
-                s_strHexFile = Path.Combine(Environment.CurrentDirectory, arg[1]);
+                s_strHexFile = Path.Combine(Environment.CurrentDirectory, strArgs[1]);
             }
             else
             {
@@ -52,7 +52,7 @@ namespace TTR1PhsWriter
         }
 
 
-        // log the string with time and date to log.txt
+        // log the string with time and date to the log file
         public static void vLog(String strLog)
         {
 
